@@ -203,7 +203,7 @@ namespace CyvoTor
                 }
 
                 _updateHelper.DownloadUpdate(_downloader,
-                          new DownloadParameters(_productLongName, _productShortName, localFilePath, _productSetupName));
+                          new DownloadParameters(_productLongName, _productShortName, localFilePath, _productSetupName) { Title = _title });
             }
             else
             {
