@@ -213,9 +213,18 @@ namespace CyvoTor.DownloadManager
 
                 RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.NetworkNotAvailable);
             }
-            else
+            else if (CanRetryConnection())
             {
                 StartDownload(httpWebRequest);
+            }
+            else
+            {
+                if (_tmrElaspsedTime != null)
+                {
+                    _tmrElaspsedTime.Stop();
+                }
+
+                RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.CouldNotGetResponse);
             }
         }
 
