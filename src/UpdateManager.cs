@@ -205,10 +205,6 @@ namespace CyvoTor
                 _updateHelper.DownloadUpdate(_downloader,
                           new DownloadParameters(_productLongName, _productShortName, localFilePath, _productSetupName) { Title = _title });
             }
-            else
-            {
-                _updateHelper.WriteRegistryEntry(string.Format(RegSubKey, _productLongName), KeyData, "2");
-            }
         }
 
         private void ShowAccessDeniedMessage()
@@ -272,8 +268,13 @@ namespace CyvoTor
                 {
                     var latestDsVersion = Convert.ToDouble(versionNode.InnerText, CultureInfo.InvariantCulture);
 
-                    return latestDsVersion > GetCurrentVersion(_productVersion);
+                    if (latestDsVersion > GetCurrentVersion(_productVersion))
+                    {
+                        return true;
+                    }
                 }
+
+                _updateHelper.WriteRegistryEntry(string.Format(RegSubKey, _productLongName), KeyData, "2");
 
             }
             catch (System.Net.WebException webException)
