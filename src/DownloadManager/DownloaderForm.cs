@@ -143,8 +143,9 @@ namespace CyvoTor.DownloadManager
 
             set
             {
-                // Only brings the panel in front of the progress controls it shares its parent
-                // with; false leaves the panel where it is.
+                // Shows or hides the panel, and brings it in front of the progress controls it
+                // shares its parent with.
+                this.pnlErrorMessage.Visible = value;
                 if (value)
                 {
                     this.pnlErrorMessage.BringToFront();

@@ -37,6 +37,7 @@ namespace CyvoTor.DownloadManager
             _downloader.DownloadProgressChanged += downloader_DownloadProgressChanged;
             _downloader.StateChanged += downloader_StateChanged;
             _downloaderForm.Text = downloadParameters.Title;
+            _downloaderForm.ShowErrorMessage = false;
         }
 
         /// <summary>
