@@ -275,7 +275,6 @@ namespace CyvoTor
                 }
 
                 _updateHelper.WriteRegistryEntry(string.Format(RegSubKey, _productLongName), KeyData, "2");
-
             }
             catch (System.Net.WebException webException)
             {

@@ -24,7 +24,11 @@ namespace CheckForUpdate
             updateManager.ProductVersion = args[1];
             updateManager.ProductLongName = args[2];
             updateManager.ProductSetupName = args[3];
-            updateManager.CurrentCulture = args.Length > 4 ? args[4] : "en";
+            if (args.Length > 4)
+            {
+                updateManager.CurrentCulture = args[4];
+            }
+
             updateManager.CheckForUpdate();
 
             using (var key = Registry.CurrentUser.OpenSubKey(string.Format(@"Software\Talnevel\{0}", args[2])))
