@@ -205,6 +205,10 @@ namespace CyvoTor
                 _updateHelper.DownloadUpdate(_downloader,
                           new DownloadParameters(_productLongName, _productShortName, localFilePath, _productSetupName) { Title = _title });
             }
+            else
+            {
+                _updateHelper.WriteRegistryEntry(string.Format(RegSubKey, _productLongName), KeyData, "2");
+            }
         }
 
         private void ShowAccessDeniedMessage()
@@ -268,13 +272,9 @@ namespace CyvoTor
                 {
                     var latestDsVersion = Convert.ToDouble(versionNode.InnerText, CultureInfo.InvariantCulture);
 
-                    if (latestDsVersion > GetCurrentVersion(_productVersion))
-                    {
-                        return true;
-                    }
+                    return latestDsVersion > GetCurrentVersion(_productVersion);
                 }
 
-                _updateHelper.WriteRegistryEntry(string.Format(RegSubKey, _productLongName), KeyData, "2");
             }
             catch (System.Net.WebException webException)
             {
