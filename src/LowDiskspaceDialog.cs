@@ -68,8 +68,10 @@ namespace CyvoTor
             try
             {
                 // Process.Start does not wait, so the dialog closes while cleanup runs.
-                Process.Start("CLEANMGR.EXE",
-                              string.Format(CultureInfo.CurrentCulture, "/d {0}", this._driveLetter));
+                using (Process.Start("CLEANMGR.EXE",
+                                     string.Format(CultureInfo.CurrentCulture, "/d {0}", this._driveLetter)))
+                {
+                }
             }
             catch (Win32Exception)
             {

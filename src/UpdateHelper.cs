@@ -48,11 +48,12 @@ namespace CyvoTor
 
         public void WriteRegistryEntry(string RegistrySubKey, string KeyData, string KeyValue)
         {
-            RegistryKey rKeySubKey = Registry.CurrentUser.CreateSubKey(RegistrySubKey);
-
-            if (rKeySubKey != null)
+            using (RegistryKey rKeySubKey = Registry.CurrentUser.CreateSubKey(RegistrySubKey))
             {
-                rKeySubKey.SetValue(KeyData, KeyValue);
+                if (rKeySubKey != null)
+                {
+                    rKeySubKey.SetValue(KeyData, KeyValue);
+                }
             }
         }
 

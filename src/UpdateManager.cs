@@ -270,7 +270,7 @@ namespace CyvoTor
 
                 if (versionNode != null)
                 {
-                    var latestDsVersion = Convert.ToDouble(versionNode.InnerText, CultureInfo.InvariantCulture);
+                    var latestDsVersion = GetCurrentVersion(versionNode.InnerText);
 
                     return latestDsVersion > GetCurrentVersion(_productVersion);
                 }
@@ -327,7 +327,7 @@ namespace CyvoTor
             _updateHelper.SetCurrentCulture(currentCulture);
         }
 
-        private static double GetCurrentVersion(string version)
+        private static Version GetCurrentVersion(string version)
         {
             var major = string.Empty;
             var minor = string.Empty;
@@ -346,6 +346,7 @@ namespace CyvoTor
                         break;
 
                     case 3:
+                    case 4:
                         major = values[0];
                         minor = values[1];
                         patch = values[2];
@@ -355,10 +356,10 @@ namespace CyvoTor
                         break;
                 }
 
-                return Convert.ToDouble(string.Format("{0}.{1}{2}", major, minor, patch), CultureInfo.InvariantCulture);
+                return new Version(string.Format("{0}.{1}.{2}", major, minor, patch));
             }
 
-            return Convert.ToDouble(version, CultureInfo.InvariantCulture);
+            return new Version(string.Format("{0}.0.0", version));
         }
 
         private bool IsNetworkAvailable()

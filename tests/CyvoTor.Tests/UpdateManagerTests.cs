@@ -95,6 +95,8 @@ namespace CyvoTor.Tests
         [Theory]
         [InlineData("2.1", "2.1.0", false)]
         [InlineData("2.2", "2.1.3", true)]
+        [InlineData("2.9", "2.10", false)]
+        [InlineData("2.2", "2.1.0.5", true)]
         public void ComparesThePadVersionWithTheProductVersion(string padVersion, string productVersion, bool newer)
         {
             var helper = Check(new TestUpdateHelper { PadVersion = padVersion }, productVersion);
