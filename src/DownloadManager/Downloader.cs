@@ -133,7 +133,8 @@ namespace CyvoTor.DownloadManager
                     _tmrElaspsedTime.Stop();
                 }
 
-                RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.NetworkNotAvailable);
+                stream.Close();
+                RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.None);
                 return;
             }
 
@@ -147,7 +148,7 @@ namespace CyvoTor.DownloadManager
                     _fileSystemUtilities.Write(_fileStream, buffer, 0, byteCount);
                     var totalBytesDownloaded = _fileSystemUtilities.GetLength(_fileStream);
                     var totalBytes = _fileSystemUtilities.GetFormattedBytes(totalBytesDownloaded);
-                    var progressPercentage = System.Convert.ToInt32((totalBytesDownloaded / totalFileSize) * 100);
+                    var progressPercentage = totalFileSize > 0 ? System.Convert.ToInt32((totalBytesDownloaded / totalFileSize) * 100) : 0;
 
                     RaiseDownloadProgressCangedEvent(totalBytes, progressPercentage.ToString(CultureInfo.InvariantCulture),
                                                      _fileSystemUtilities.GetTransferSpeed(_transferRate));
@@ -156,8 +157,8 @@ namespace CyvoTor.DownloadManager
             catch (WebException webException)
             {
                 _resumeBuffer = (int)_fileSystemUtilities.GetLength(_fileStream);
-                EvaluateException(httpWebRequest, webException);
                 _fileSystemUtilities.CloseFileStream(_fileStream);
+                EvaluateException(httpWebRequest, webException);
                 return;
             }
             catch (IOException ioException)
@@ -171,13 +172,28 @@ namespace CyvoTor.DownloadManager
                         _tmrElaspsedTime.Stop();
                     }
 
+                    _fileSystemUtilities.CloseFileStream(_fileStream);
                     RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.LowDiskSpace);
                     return;
                 }
                 _resumeBuffer = (int)_fileSystemUtilities.GetLength(_fileStream);
-                EvaluateException(httpWebRequest, ioException);
                 _fileSystemUtilities.CloseFileStream(_fileStream);
+                EvaluateException(httpWebRequest, ioException);
                 return;
+            }
+            catch (Exception) when (_fileStream?.CanWrite != true)
+            {
+                // StopDownload closed the file stream while the loop was writing: the download ends here.
+                if (_tmrElaspsedTime != null)
+                {
+                    _tmrElaspsedTime.Stop();
+                }
+
+                return;
+            }
+            finally
+            {
+                stream.Close();
             }
 
             if (_tmrElaspsedTime != null)
@@ -419,8 +435,9 @@ namespace CyvoTor.DownloadManager
                     {
                         _stateChanged(
                           this, new StateChangedEventArgs(downloadState, failedReason));
-                        State = downloadState;
                     }
+
+                    State = downloadState;
                 }
             }
         }

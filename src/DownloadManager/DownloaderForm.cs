@@ -193,9 +193,11 @@ namespace CyvoTor.DownloadManager
         private void pnlBottom_Paint(object sender, PaintEventArgs e)
         {
             Rectangle rect = new Rectangle(0, 0, this.pnlBottom.Width, this.pnlBottom.Height);
-            LinearGradientBrush brushBottom =
-                new LinearGradientBrush(rect, Color.FromArgb(175, 210, 255), Color.Snow, LinearGradientMode.Vertical);
-            e.Graphics.FillRectangle(brushBottom, rect);
+            using (LinearGradientBrush brushBottom =
+                new LinearGradientBrush(rect, Color.FromArgb(175, 210, 255), Color.Snow, LinearGradientMode.Vertical))
+            {
+                e.Graphics.FillRectangle(brushBottom, rect);
+            }
         }
 
         /// <summary>
@@ -205,9 +207,11 @@ namespace CyvoTor.DownloadManager
         private void pnlHeader_Paint(object sender, PaintEventArgs e)
         {
             Rectangle rect = new Rectangle(0, 0, this.pnlHeader.Width, this.pnlHeader.Height);
-            LinearGradientBrush brushBottom =
-                new LinearGradientBrush(rect, Color.Snow, Color.FromArgb(175, 210, 255), LinearGradientMode.Vertical);
-            e.Graphics.FillRectangle(brushBottom, rect);
+            using (LinearGradientBrush brushBottom =
+                new LinearGradientBrush(rect, Color.Snow, Color.FromArgb(175, 210, 255), LinearGradientMode.Vertical))
+            {
+                e.Graphics.FillRectangle(brushBottom, rect);
+            }
         }
 
         #endregion

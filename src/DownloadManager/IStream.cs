@@ -21,5 +21,10 @@ namespace CyvoTor.DownloadManager
         /// Returns Read Bytes.
         /// </returns>
         int Read(byte[] buffer, int offset, int count);
+
+        /// <summary>
+        /// To close the stream and the response it belongs to
+        /// </summary>
+        void Close();
     }
 }

@@ -15,5 +15,10 @@ namespace CyvoTor.DownloadManager
         {
             return _stream.Read(buffer, offset, count);
         }
+
+        public void Close()
+        {
+            _stream.Close();
+        }
     }
 }

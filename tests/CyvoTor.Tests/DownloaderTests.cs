@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using CyvoTor.DownloadManager;
@@ -78,6 +79,103 @@ namespace CyvoTor.Tests
         public void ATimeOutFailsWithNetworkNotAvailable()
         {
             Assert.Equal(new[] { "Failed NetworkNotAvailable" }, Download(Path.GetTempPath(), new TimingOutRequest()));
+        }
+
+        [Fact]
+        public void ScriptedResponsesAreSavedAndClosed()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // An unknown length shows 0 %, and the response is closed at the end.
+                var unknownLength = new ScriptedRequest(-1, new byte[100]);
+                Assert.Equal(new[] { "Downloading None", "setup.bin -1 Bytes", "0 100 Bytes", "Completed None" },
+                             Download(folder, unknownLength));
+                Assert.Equal(1, unknownLength.Closed);
+
+                // A connection lost mid-read resumes into the same file.
+                var dropped = new ScriptedRequest(200, new byte[] { 1 }, null, new byte[] { 2 });
+                Assert.Equal("Completed None", Download(folder, dropped).Last());
+                Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(Path.Combine(folder, "setup.bin")));
+                Assert.Equal(new[] { 0, 1 }, dropped.Ranges);
+
+                // StopDownload from another thread, here the progress handler, ends the download quietly.
+                var stopped = new ScriptedRequest(3, new byte[] { 1 }, new byte[] { 2 }, new byte[] { 3 });
+                var downloader = new Downloader(new FileSystemUtilities()) { DownloadPath = folder };
+                downloader.DownloadProgressChanged += (sender, e) => downloader.StopDownload();
+                downloader.StartDownload(stopped);
+                Assert.Equal(DownloaderState.Downloading, downloader.State);
+                Assert.Equal(1, stopped.Closed);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// A request and its response, read chunk by chunk; a null chunk drops the connection.
+        /// </summary>
+        private sealed class ScriptedRequest : IHttpWebRequest, IHttpWebResponse, IStream
+        {
+            private readonly Queue<byte[]> _chunks;
+            public readonly List<int> Ranges = new List<int>();
+            public int Closed;
+
+            public ScriptedRequest(long contentLength, params byte[][] chunks)
+            {
+                ContentLength = contentLength;
+                _chunks = new Queue<byte[]>(chunks);
+            }
+
+            public ICredentials Credentials { get; set; }
+
+            public Uri RequestUri
+            {
+                get { return new Uri("http://www.updates.example/setup.bin"); }
+            }
+
+            public int Timeout { get; set; }
+
+            public long ContentLength { get; set; }
+
+            public IHttpWebResponse GetResponse()
+            {
+                return this;
+            }
+
+            public IStream GetResponseStream()
+            {
+                return this;
+            }
+
+            public void AddRange(int range)
+            {
+                Ranges.Add(range);
+            }
+
+            public int Read(byte[] buffer, int offset, int count)
+            {
+                if (_chunks.Count == 0)
+                {
+                    return 0;
+                }
+
+                var chunk = _chunks.Dequeue();
+                if (chunk == null)
+                {
+                    throw new WebException("The connection was closed.", WebExceptionStatus.ConnectionClosed);
+                }
+
+                chunk.CopyTo(buffer, offset);
+                return chunk.Length;
+            }
+
+            public void Close()
+            {
+                Closed++;
+            }
         }
 
         private sealed class TimingOutRequest : IHttpWebRequest
