@@ -18,7 +18,7 @@ namespace CyvoTor.DownloadManager
         private int _resumeBuffer;
 
         private FileStream _fileStream;
-        private readonly System.Timers.Timer _tmrElaspsedTime;
+        private readonly System.Timers.Timer _tmrElapsedTime;
         private int _totalSeconds;
         private int _transferRate;
         private const long ERROR_HANDLE_DISK_FULL = 0x27L;
@@ -48,16 +48,16 @@ namespace CyvoTor.DownloadManager
         internal Downloader()
         {
             _fileSystemUtilities = new FileSystemUtilities();
-            _tmrElaspsedTime = new System.Timers.Timer { Interval = 1000 };
-            _tmrElaspsedTime.Elapsed += TmrElaspsedTimeTick;
+            _tmrElapsedTime = new System.Timers.Timer { Interval = 1000 };
+            _tmrElapsedTime.Elapsed += TmrElapsedTimeTick;
         }
 
         /// <summary>
-        /// Handles the timer tick and calculcate the desired values.
+        /// Handles the timer tick and calculate the desired values.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
-        private void TmrElaspsedTimeTick(object sender, System.Timers.ElapsedEventArgs e)
+        private void TmrElapsedTimeTick(object sender, System.Timers.ElapsedEventArgs e)
         {
             _totalSeconds++;
 
@@ -97,22 +97,22 @@ namespace CyvoTor.DownloadManager
                 }
             }
 
-            if (_tmrElaspsedTime != null)
+            if (_tmrElapsedTime != null)
             {
-                _tmrElaspsedTime.Start();
+                _tmrElapsedTime.Start();
             }
 
             RaiseStateChangedEvent(DownloaderState.Downloading);
 
             var totalFileSize = httpWebResponse.ContentLength;
-            RaiseFileSizeArivedEvent(GetFileName(httpWebRequest), _fileSystemUtilities.GetFormattedBytes(totalFileSize));
+            RaiseFileSizeArrivedEvent(GetFileName(httpWebRequest), _fileSystemUtilities.GetFormattedBytes(totalFileSize));
             var stream = httpWebResponse.GetResponseStream();
 
             if (stream == null)
             {
-                if (_tmrElaspsedTime != null)
+                if (_tmrElapsedTime != null)
                 {
-                    _tmrElaspsedTime.Stop();
+                    _tmrElapsedTime.Stop();
                 }
 
                 RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.NetworkNotAvailable);
@@ -128,9 +128,9 @@ namespace CyvoTor.DownloadManager
             }
             catch (Exception)
             {
-                if (_tmrElaspsedTime != null)
+                if (_tmrElapsedTime != null)
                 {
-                    _tmrElaspsedTime.Stop();
+                    _tmrElapsedTime.Stop();
                 }
 
                 stream.Close();
@@ -150,7 +150,7 @@ namespace CyvoTor.DownloadManager
                     var totalBytes = _fileSystemUtilities.GetFormattedBytes(totalBytesDownloaded);
                     var progressPercentage = totalFileSize > 0 ? System.Convert.ToInt32((totalBytesDownloaded / totalFileSize) * 100) : 0;
 
-                    RaiseDownloadProgressCangedEvent(totalBytes, progressPercentage.ToString(CultureInfo.InvariantCulture),
+                    RaiseDownloadProgressChangedEvent(totalBytes, progressPercentage.ToString(CultureInfo.InvariantCulture),
                                                      _fileSystemUtilities.GetTransferSpeed(_transferRate));
                 }
             }
@@ -167,9 +167,9 @@ namespace CyvoTor.DownloadManager
 
                 if (hResult == ERROR_HANDLE_DISK_FULL || hResult == ERROR_DISK_FULL)
                 {
-                    if (_tmrElaspsedTime != null)
+                    if (_tmrElapsedTime != null)
                     {
-                        _tmrElaspsedTime.Stop();
+                        _tmrElapsedTime.Stop();
                     }
 
                     _fileSystemUtilities.CloseFileStream(_fileStream);
@@ -184,9 +184,9 @@ namespace CyvoTor.DownloadManager
             catch (Exception) when (_fileStream?.CanWrite != true)
             {
                 // StopDownload closed the file stream while the loop was writing: the download ends here.
-                if (_tmrElaspsedTime != null)
+                if (_tmrElapsedTime != null)
                 {
-                    _tmrElaspsedTime.Stop();
+                    _tmrElapsedTime.Stop();
                 }
 
                 return;
@@ -196,9 +196,9 @@ namespace CyvoTor.DownloadManager
                 stream.Close();
             }
 
-            if (_tmrElaspsedTime != null)
+            if (_tmrElapsedTime != null)
             {
-                _tmrElaspsedTime.Stop();
+                _tmrElapsedTime.Stop();
             }
 
             _fileSystemUtilities.CloseFileStream(_fileStream);
@@ -222,9 +222,9 @@ namespace CyvoTor.DownloadManager
 
             if (isExceptionTimeoutException || !IsNetworkAvailable())
             {
-                if (_tmrElaspsedTime != null)
+                if (_tmrElapsedTime != null)
                 {
-                    _tmrElaspsedTime.Stop();
+                    _tmrElapsedTime.Stop();
                 }
 
                 RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.NetworkNotAvailable);
@@ -235,9 +235,9 @@ namespace CyvoTor.DownloadManager
             }
             else
             {
-                if (_tmrElaspsedTime != null)
+                if (_tmrElapsedTime != null)
                 {
-                    _tmrElaspsedTime.Stop();
+                    _tmrElapsedTime.Stop();
                 }
 
                 RaiseStateChangedEvent(DownloaderState.Failed, FailedReason.CouldNotGetResponse);
@@ -317,7 +317,7 @@ namespace CyvoTor.DownloadManager
         /// </summary>
         /// <param name="fileName">The name of the file.</param>
         /// <param name="fileSize">The size of the file.</param>
-        private void RaiseFileSizeArivedEvent(string fileName, string fileSize)
+        private void RaiseFileSizeArrivedEvent(string fileName, string fileSize)
         {
             if (_fileSizeArrivedLock != null)
             {
@@ -371,7 +371,7 @@ namespace CyvoTor.DownloadManager
         /// <param name="totalBytesDownloaded">The total bytes downloaded.</param>
         /// <param name="progressPercentage">The progress percentage.</param>
         /// <param name="transferRate"></param>
-        private void RaiseDownloadProgressCangedEvent(string totalBytesDownloaded, string progressPercentage,
+        private void RaiseDownloadProgressChangedEvent(string totalBytesDownloaded, string progressPercentage,
                                                       string transferRate)
         {
             if (_downloadProgressChangedLock != null)

@@ -77,10 +77,10 @@ namespace CyvoTor.DownloadManager
         }
 
         /// <summary>
-        /// Gets or sets the tarnsfer rate.
+        /// Gets or sets the transfer rate.
         /// </summary>
-        /// <value>The tarnsfer rate.</value>
-        public string TarnsferRate
+        /// <value>The transfer rate.</value>
+        public string TransferRate
         {
             get
             {

@@ -84,7 +84,7 @@ namespace CyvoTor.DownloadManager
                                  _downloaderForm.DownloadedFileSize = e.TotalBytesDownloaded;
                                  _downloaderForm.DownloadProgressPercent =
                                      string.Format("{0} % Complete", e.ProgressPercentage);
-                                 _downloaderForm.TarnsferRate = e.TransferRate;
+                                 _downloaderForm.TransferRate = e.TransferRate;
                              });
         }
 

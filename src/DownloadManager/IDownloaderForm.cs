@@ -18,9 +18,9 @@ namespace CyvoTor.DownloadManager
         string DownloadProgressPercent { get; set; }
 
         /// <summary>
-        /// Gets or sets TarnserRate value
+        /// Gets or sets TransferRate value
         /// </summary>
-        string TarnsferRate { get; set; }
+        string TransferRate { get; set; }
 
         /// <summary>
         /// Sets DownloadedFileSize

@@ -31,7 +31,7 @@ namespace CyvoTor.Tests
 
             Assert.Equal("setup.bin", form.FileName);
             Assert.Equal("100 % Complete", form.DownloadProgressPercent);
-            Assert.EndsWith("KB/sec", form.TarnsferRate);
+            Assert.EndsWith("KB/sec", form.TransferRate);
             Assert.False(form.ShowErrorMessage);
             Assert.True(form.Closed);
         }
@@ -64,7 +64,7 @@ namespace CyvoTor.Tests
         {
             public string Text { get; set; }
             public string DownloadProgressPercent { get; set; }
-            public string TarnsferRate { get; set; }
+            public string TransferRate { get; set; }
             public string DownloadedFileSize { get; set; }
             public string FileName { get; set; }
             public string FileSize { get; set; }
