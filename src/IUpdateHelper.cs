@@ -23,14 +23,14 @@ namespace CyvoTor
         /// <summary>
         /// Writes the registry entries as per the procduct that the CyvoTor is called with
         /// </summary>
-        /// <param name="RegistryKey">
-        /// Registry Key
+        /// <param name="registrySubKey">
+        /// Registry Sub Key under HKEY_CURRENT_USER
         /// </param>
-        /// <param name="RegistrySubKey">
-        /// Registry Sub Key
+        /// <param name="keyData">
+        /// Name of the value
         /// </param>
-        /// <param name="registrySubkeyData">
-        /// Data to be writted to the RegistrySubKey
+        /// <param name="keyValue">
+        /// Data to be written to the value
         /// </param>
         /// <exception cref="System.Security.SecurityException">
         /// The user does not have the permissions required to create or modify the registry key. 
@@ -44,7 +44,7 @@ namespace CyvoTor
         /// <exception cref="System.ArgumentException">
         /// The length of name exceeds 255 characters. 
         /// </exception>
-        void WriteRegistryEntry(string RegistryKey, string RegistrySubKey, string registrySubkeyData);
+        void WriteRegistryEntry(string registrySubKey, string keyData, string keyValue);
 
         /// <summary>
         /// To set cuture information as per the OS locale.

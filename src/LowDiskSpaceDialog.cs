@@ -98,15 +98,15 @@ namespace CyvoTor
 
         private void CheckFolderAccessibilityRecursively(FolderBrowserDialog folderBrowserDialog)
         {
-            var update = new UpdateHelper();
+            var updateHelper = new UpdateHelper();
 
             if (folderBrowserDialog.ShowDialog() != DialogResult.OK) return;
 
-            if (update.IsFolderAccessible(folderBrowserDialog.SelectedPath))
+            if (updateHelper.IsFolderAccessible(folderBrowserDialog.SelectedPath))
                 SelectedDirectory = folderBrowserDialog.SelectedPath;
             else
             {
-                update.ShowMessageBox("Access denied to folder.\nPlease select a different folder and try again.",
+                updateHelper.ShowMessageBox("Access denied to folder.\nPlease select a different folder and try again.",
                                       "Folder Access Denied", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Reopens the same browser until an accessible folder is chosen or the user
                 // cancels; each denial adds a call level.

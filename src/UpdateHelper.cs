@@ -46,13 +46,13 @@ namespace CyvoTor
             return padFile;
         }
 
-        public void WriteRegistryEntry(string RegistrySubKey, string KeyData, string KeyValue)
+        public void WriteRegistryEntry(string registrySubKey, string keyData, string keyValue)
         {
-            using (RegistryKey rKeySubKey = Registry.CurrentUser.CreateSubKey(RegistrySubKey))
+            using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(registrySubKey))
             {
-                if (rKeySubKey != null)
+                if (registryKey != null)
                 {
-                    rKeySubKey.SetValue(KeyData, KeyValue);
+                    registryKey.SetValue(keyData, keyValue);
                 }
             }
         }
@@ -214,7 +214,7 @@ namespace CyvoTor
                     return false;
                 }
 
-                writeAllow = ReturnUserGroupsHaveWrites(folderPath);
+                writeAllow = HasNoDenyRule(folderPath);
 
 
 
@@ -239,7 +239,7 @@ namespace CyvoTor
         /// <returns>
         /// Returns True/False.
         /// </returns>
-        private static bool ReturnUserGroupsHaveWrites(string folderToCheck)
+        private static bool HasNoDenyRule(string folderToCheck)
         {
             DirectorySecurity directorySecurity = Directory.GetAccessControl(folderToCheck,
                                                                              AccessControlSections.Access);

@@ -270,9 +270,9 @@ namespace CyvoTor
 
                 if (versionNode != null)
                 {
-                    var latestDsVersion = GetCurrentVersion(versionNode.InnerText);
+                    var latestDsVersion = ParseVersion(versionNode.InnerText);
 
-                    return latestDsVersion > GetCurrentVersion(_productVersion);
+                    return latestDsVersion > ParseVersion(_productVersion);
                 }
 
             }
@@ -327,7 +327,7 @@ namespace CyvoTor
             _updateHelper.SetCurrentCulture(currentCulture);
         }
 
-        private static Version GetCurrentVersion(string version)
+        private static Version ParseVersion(string version)
         {
             var major = string.Empty;
             var minor = string.Empty;

@@ -57,9 +57,9 @@ namespace CyvoTor.DownloadManager
         /// <returns></returns>
         public string GetFormattedBytes(decimal totalBytes)
         {
-            var kilobyte = (decimal)System.Math.Pow(1024, 2);
-            var megabyte = (decimal)System.Math.Pow(1024, 3);
-            var gigabyte = (decimal)System.Math.Pow(1024, 4);
+            var megabyte = (decimal)System.Math.Pow(1024, 2);
+            var gigabyte = (decimal)System.Math.Pow(1024, 3);
+            var terabyte = (decimal)System.Math.Pow(1024, 4);
 
             if (totalBytes < 1024)
             {
@@ -67,22 +67,22 @@ namespace CyvoTor.DownloadManager
                                      totalBytes.CompareTo(1) == 0 ? _byteUnit : _bytesUnit);
             }
 
-            if (totalBytes < kilobyte)
+            if (totalBytes < megabyte)
             {
                 return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / 1024, _kiloByteUnit);
             }
 
-            if (totalBytes < megabyte)
-            {
-                return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / kilobyte, _megaByteUnit);
-            }
-
             if (totalBytes < gigabyte)
             {
-                return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / megabyte, _gigaByteUnit);
+                return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / megabyte, _megaByteUnit);
             }
 
-            return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / gigabyte, _teraByteUnit);
+            if (totalBytes < terabyte)
+            {
+                return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / gigabyte, _gigaByteUnit);
+            }
+
+            return string.Format(CultureInfo.CurrentCulture, "{0:n} {1}", totalBytes / terabyte, _teraByteUnit);
         }
 
         /// <summary>

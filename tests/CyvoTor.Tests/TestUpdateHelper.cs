@@ -34,9 +34,9 @@ namespace CyvoTor.Tests
             return padFile;
         }
 
-        public void WriteRegistryEntry(string registryKey, string registrySubKey, string registrySubkeyData)
+        public void WriteRegistryEntry(string registrySubKey, string keyData, string keyValue)
         {
-            Written.Add(registrySubkeyData);
+            Written.Add(keyValue);
         }
 
         public void SetCurrentCulture(string culture)
