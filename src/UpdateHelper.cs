@@ -142,17 +142,17 @@ namespace CyvoTor
                 return true;
             }
 
-            catch (ArgumentException argumentException)
+            catch (ArgumentException)
             {
                 return false;
             }
 
-            catch (IOException ex)
+            catch (IOException)
             {
                 return false;
             }
 
-            catch (UnauthorizedAccessException unauthorizedAccessException)
+            catch (UnauthorizedAccessException)
             {
 
                 return false;

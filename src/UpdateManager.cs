@@ -1,17 +1,8 @@
 using System;
-using System.Globalization;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Forms;
 using CyvoTor.DownloadManager;
-using MessageBox = System.Windows.Forms.MessageBox;
-using Environment = System.Environment;
-using File = System.IO.File;
-using Path = System.IO.Path;
-using Directory = System.IO.Directory;
-using DriveInfo = System.IO.DriveInfo;
-using Microsoft.Win32;
 
 namespace CyvoTor
 {
@@ -193,7 +184,7 @@ namespace CyvoTor
                     else
                     {
                         _updateHelper.CreateDirectory(productDataPath);
-                        _updateHelper.CreateDirectory(Path.Combine(productDataPath, "Update"));
+                        _updateHelper.CreateDirectory(localFilePath);
                     }
                 }
                 catch (UnauthorizedAccessException)
@@ -335,7 +326,7 @@ namespace CyvoTor
 
             if (version.Contains("."))
             {
-                var values = version.Split(Convert.ToChar("."));
+                var values = version.Split('.');
 
                 switch (values.Length)
                 {

@@ -63,7 +63,7 @@ namespace CyvoTor.DownloadManager
 
             if (_fileStream != null && _fileStream.CanWrite)
             {
-                _transferRate = (int)System.Math.Round((double)_fileSystemUtilities.GetLength(_fileStream) / 1024 / _totalSeconds, 2);
+                _transferRate = (int)Math.Round((double)_fileSystemUtilities.GetLength(_fileStream) / 1024 / _totalSeconds, 2);
             }
         }
 
@@ -85,16 +85,14 @@ namespace CyvoTor.DownloadManager
 
             IHttpWebResponse httpWebResponse;
 
+            try
             {
-                try
-                {
-                    httpWebResponse = httpWebRequest.GetResponse();
-                }
-                catch (WebException webException)
-                {
-                    EvaluateException(httpWebRequest, webException);
-                    return;
-                }
+                httpWebResponse = httpWebRequest.GetResponse();
+            }
+            catch (WebException webException)
+            {
+                EvaluateException(httpWebRequest, webException);
+                return;
             }
 
             if (_tmrElapsedTime != null)
@@ -148,7 +146,7 @@ namespace CyvoTor.DownloadManager
                     _fileSystemUtilities.Write(_fileStream, buffer, 0, byteCount);
                     var totalBytesDownloaded = _fileSystemUtilities.GetLength(_fileStream);
                     var totalBytes = _fileSystemUtilities.GetFormattedBytes(totalBytesDownloaded);
-                    var progressPercentage = totalFileSize > 0 ? System.Convert.ToInt32((totalBytesDownloaded / totalFileSize) * 100) : 0;
+                    var progressPercentage = totalFileSize > 0 ? Convert.ToInt32((totalBytesDownloaded / totalFileSize) * 100) : 0;
 
                     RaiseDownloadProgressChangedEvent(totalBytes, progressPercentage.ToString(CultureInfo.InvariantCulture),
                                                      _fileSystemUtilities.GetTransferSpeed(_transferRate));
@@ -217,8 +215,7 @@ namespace CyvoTor.DownloadManager
 
         private void EvaluateException(IHttpWebRequest httpWebRequest, Exception exception)
         {
-            var isExceptionTimeoutException = (exception is WebException) &&
-                                              ((exception as WebException).Status == WebExceptionStatus.Timeout);
+            var isExceptionTimeoutException = (exception as WebException)?.Status == WebExceptionStatus.Timeout;
 
             if (isExceptionTimeoutException || !IsNetworkAvailable())
             {

@@ -31,8 +31,7 @@ namespace CyvoTor.DownloadManager
             this.InitializeComponent();
             // The logic receives the form itself and drives it through IDownloaderForm.
             this._downloaderFormLogic = new DownloaderFormLogic(this);
-            var localDownloader = new Downloader();
-            this._downloaderFormLogic.OnInitialization(localDownloader, downloadParameters);
+            this._downloaderFormLogic.OnInitialization(new Downloader(), downloadParameters);
         }
 
         /// <summary>
